@@ -81,14 +81,11 @@ public class LevelData : MonoBehaviour
 		}
 	}
 
-	/// <summary>
-	/// Always reads index 0, so HP does not scale with the chosen difficulty.
-	/// </summary>
 	public float LevelHPMultiplier
 	{
 		get
 		{
-			return levelDifficultyModifiers.DifficultyModifier[0];
+			return levelDifficultyModifiers.DifficultyModifier[levelDifficulty - 1];
 		}
 	}
 

@@ -92,6 +92,7 @@ public class Revive : MonoBehaviour
     void Update()
     {
         // Countdown, then Game(not)Over
+        gameOverTimer += Time.deltaTime;
         gameOverIn.text = "Game Over in " + Mathf.RoundToInt((gameOverTime - gameOverTimer)).ToString() + " seconds..";
         if (gameOverTimer > gameOverTime)
             GameOver();

@@ -172,6 +172,8 @@ public class UIController : MonoBehaviour {
 
     public void ShareYourScore()
     {
+        if (SocialController.Instance != null)
+            SocialController.Instance.SubmitDistanceScore();
     }
 
     public void SetGold(int gold)

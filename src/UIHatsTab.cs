@@ -166,7 +166,7 @@ public class UIHatsTab : MonoBehaviour {
         reloadMod.text = "+" + src_reload.ToString() + "%";
 
         // Setup buy button
-        Image[] images = buyButton.transform.GetComponentsInChildren<Image>(1, false);
+        Image[] images = buyButton.transform.GetComponentsInChildren<Image>(true);
         for (int i = 0; i < images.Length; ++i)
         {
             Color tmpcolor = images[i].color;

@@ -1,0 +1,85 @@
+// The start: registers the two scenes, loads the menu and runs the game loop from typed lines.
+using System;
+using System.Globalization;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+
+public static class Program
+{
+	public static void Main()
+	{
+		Placeholders.Register();
+		StandIn.RegisterScene(0, MenuScene.Build);
+		StandIn.RegisterScene(1, GameScene.Build);
+		StandIn.LoadScene(0);
+		StandIn.Frame();
+
+		string line;
+		while ((line = Console.ReadLine()) != null)
+		{
+			string[] words = line.Trim().Split(' ', 2, StringSplitOptions.RemoveEmptyEntries);
+			if (words.Length == 0 || words[0].StartsWith("#"))
+				continue;
+			Console.WriteLine("> " + line.Trim());
+			string arg = words.Length > 1 ? words[1].Trim() : "";
+			switch (words[0])
+			{
+				case "left": StandIn.SetAxis("Horizontal", -1); StandIn.Frame(); break;
+				case "right": StandIn.SetAxis("Horizontal", 1); StandIn.Frame(); break;
+				case "up": StandIn.SetAxis("Vertical", 1); StandIn.Frame(); break;
+				case "down": StandIn.SetAxis("Vertical", -1); StandIn.Frame(); break;
+				case "a": StandIn.PressButton("AButton"); StandIn.Frame(); break;
+				case "x": StandIn.PressButton("XButton"); StandIn.Frame(); break;
+				case "y": StandIn.PressButton("YButton"); StandIn.Frame(); break;
+				case "swipe": Swipe(arg); break;
+				case "tap": Touch(new Vector2(500, 500), TouchPhase.Stationary); break;
+				case "click": Click(arg); break;
+				case "screen": PrintScreen(); break;
+				case "wait": StandIn.Run(float.Parse(arg, CultureInfo.InvariantCulture)); break;
+				case "quit": return;
+				default: Console.WriteLine("unknown command: " + words[0]); break;
+			}
+		}
+	}
+
+	static void Swipe(string direction)
+	{
+		Vector2 move = direction == "left" ? Vector2.left : direction == "right" ? Vector2.right : direction == "up" ? Vector2.up : Vector2.down;
+		Touch(new Vector2(500, 500) + move * 200, TouchPhase.Moved);
+	}
+
+	// A touch that begins at the screen's middle and goes on at `end` in `phase` the next frame.
+	static void Touch(Vector2 end, TouchPhase phase)
+	{
+		StandIn.AddTouch(TouchPhase.Began, new Vector2(500, 500));
+		StandIn.Frame();
+		StandIn.AddTouch(phase, end);
+		StandIn.Frame();
+		StandIn.AddTouch(TouchPhase.Ended, end);
+		StandIn.Frame();
+	}
+
+	static void Click(string name)
+	{
+		Button button = UnityEngine.Object.FindObjectsOfType<Button>().FirstOrDefault(b => b.name == name && b.interactable);
+		if (button == null)
+		{
+			Console.WriteLine("no active button " + name);
+			return;
+		}
+		button.onClick.Invoke();
+		StandIn.Frame();
+	}
+
+	// The renderer's stand-in: every active text with its object's name, then the active panels.
+	static void PrintScreen()
+	{
+		foreach (Text text in UnityEngine.Object.FindObjectsOfType<Text>())
+			if (!string.IsNullOrEmpty(text.text))
+				Console.WriteLine("  " + text.name + ": " + text.text.Replace("\n", " "));
+		string panels = string.Join(", ", UnityEngine.Object.FindObjectsOfType<Transform>()
+			.Where(t => t.name.EndsWith("Panel")).Select(t => t.name));
+		Console.WriteLine("  [panels: " + panels + "]");
+	}
+}
