@@ -43,14 +43,14 @@ public static class Program
 		}
 	}
 
-	static void Swipe(string direction)
+	public static void Swipe(string direction)
 	{
 		Vector2 move = direction == "left" ? Vector2.left : direction == "right" ? Vector2.right : direction == "up" ? Vector2.up : Vector2.down;
 		Touch(new Vector2(500, 500) + move * 200, TouchPhase.Moved);
 	}
 
 	// A touch that begins at the screen's middle and goes on at `end` in `phase` the next frame.
-	static void Touch(Vector2 end, TouchPhase phase)
+	public static void Touch(Vector2 end, TouchPhase phase)
 	{
 		StandIn.AddTouch(TouchPhase.Began, new Vector2(500, 500));
 		StandIn.Frame();
@@ -60,20 +60,22 @@ public static class Program
 		StandIn.Frame();
 	}
 
-	static void Click(string name)
+	// NAME, or PARENT/NAME where several buttons share a name.
+	public static bool Click(string name)
 	{
-		Button button = UnityEngine.Object.FindObjectsOfType<Button>().FirstOrDefault(b => b.name == name && b.interactable);
+		Button button = UnityEngine.Object.FindObjectsOfType<Button>().FirstOrDefault(b => (b.name == name || b.transform.parent != null && b.transform.parent.name + "/" + b.name == name) && b.interactable);
 		if (button == null)
 		{
 			Console.WriteLine("no active button " + name);
-			return;
+			return false;
 		}
 		button.onClick.Invoke();
 		StandIn.Frame();
+		return true;
 	}
 
 	// The renderer's stand-in: every active text with its object's name, then the active panels.
-	static void PrintScreen()
+	public static void PrintScreen()
 	{
 		foreach (Text text in UnityEngine.Object.FindObjectsOfType<Text>())
 			if (!string.IsNullOrEmpty(text.text))
