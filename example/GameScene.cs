@@ -42,6 +42,7 @@ public static class GameScene
 		cam.AddComponent<Camera>();
 		cam.AddComponent<CameraFollow>();
 		SceneKit.Obj("EventSystem").AddComponent<EventSystem>();
+		SceneKit.Obj("SocialController").AddComponent<SocialController>();
 		SceneKit.Obj("ObjectPooler").AddComponent<ObjectPooler>();
 
 		UIController ui = Canvas();

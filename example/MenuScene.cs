@@ -76,6 +76,7 @@ public static class MenuScene
 		Open("Achievements", panel, PanelEnum.AchievementsPanel);
 
 		rewards.dailyRewardButton = Btn("DailyReward", panel, rewards.GetDailyReward);
+		rewards.dailyRewardButton.interactable = false;
 		rewards.dailyRewardButton.gameObject.AddComponent<UIPulsate>();
 		rewards.dailyRewardText = SceneKit.Text("DailyRewardTimer", rewards.dailyRewardButton.gameObject);
 		rewards.adsRewardButton = Btn("AdReward", panel, rewards.ShowAd).gameObject;

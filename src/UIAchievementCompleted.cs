@@ -89,9 +89,17 @@ public class UIAchievementCompleted : MonoBehaviour
 				// Releases the shared flag before destroying, or every waiting banner would stay
 				// hidden.
 				active = false;
+				slidingStatus = SlidingStatus.NONE;
 				Destroy(gameObject);
 			}
 		}
+	}
+
+	// A banner destroyed while it holds the flag (by a scene load) releases it too.
+	void OnDestroy()
+	{
+		if(slidingStatus != SlidingStatus.NONE)
+			active = false;
 	}
 	
 	public void SetAchievementText(string text)

@@ -7,11 +7,12 @@ namespace GooglePlayGames
 {
 	public class PlayGamesPlatform : Local
 	{
-		public static readonly PlayGamesPlatform Instance = new PlayGamesPlatform();
+		public static PlayGamesPlatform Instance => Social.Active as PlayGamesPlatform;
 
 		public static PlayGamesPlatform Activate()
 		{
-			Social.Active = Instance;
+			if (Instance == null)
+				Social.Active = new PlayGamesPlatform();
 			return Instance;
 		}
 	}

@@ -67,6 +67,7 @@ namespace UnityEngine
 			Runtime.Reset();
 			Resources.Clear();
 			PlayerPrefs.Forget();
+			Social.Active = null;
 			frameTime = 1f / 30f;
 			pointerOverUI = false;
 			screenDpi = 0f;
