@@ -74,6 +74,9 @@ public class MenuJobTests : MenuTest
 		Click("CharactersPanel/BuyEquip");
 		Assert.Equal(1, D.CurrentPlayerSkin);
 		Assert.Equal("CowboyDark(Clone)", Get<UIShopPanelCharacter>("CharacterPreview").character.name);
+		D.TutorialDone = true;
+		LoadScene(1);
+		Assert.Equal("CowboyDark(Clone)", PlayerController.instance.GetComponentInChildren<CharacterSlots>().name);
 	}
 
 	[Fact]
@@ -92,6 +95,9 @@ public class MenuJobTests : MenuTest
 		Assert.False(Shown("HatsPanel"));
 		Assert.True(Shown("CharactersPanel"));
 		Assert.NotNull(Get<Transform>("Straw(Clone)"));
+		D.TutorialDone = true;
+		LoadScene(1);
+		Assert.Equal("Straw(Clone)", PlayerController.instance.GetComponentInChildren<CharacterSlots>().hatSlot.GetChild(0).name);
 	}
 
 	[Fact]
