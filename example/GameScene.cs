@@ -48,8 +48,7 @@ public static class GameScene
 		UIController ui = Canvas();
 		AchievementController achievements = SceneKit.Obj("AchievementController").AddComponent<AchievementController>();
 		achievements.bannerParent = ui.transform;
-		achievements.bannerPrefab = SceneKit.Ui("AchievementBanner", SceneKit.Prefab("Banners"));
-		achievements.bannerPrefab.AddComponent<UIAchievementCompleted>().achievementText = SceneKit.Text("AchievementText", achievements.bannerPrefab);
+		achievements.bannerPrefab = MenuScene.Banner();
 
 		GameController game = SceneKit.Obj("GameController").AddComponent<GameController>();
 		game.levels = Object.Instantiate(levels);

@@ -390,7 +390,8 @@ public static class MenuScene
 		return go;
 	}
 
-	static GameObject Banner()
+	// The achievement banner prefab, shared by both scenes.
+	public static GameObject Banner()
 	{
 		UIAchievementCompleted banner = UiAsset<UIAchievementCompleted>("AchievementBanner", null);
 		banner.GetComponent<RectTransform>().sizeDelta = new Vector2(600f, 120f);

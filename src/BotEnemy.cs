@@ -1,10 +1,7 @@
-using System.Collections.Generic;
 using UnityEngine;
 
 public class BotEnemy : MonoBehaviour
 {
-	public static List<BotEnemy> active = new List<BotEnemy>(); // bots in play, for explosions
-
 	public EnemyType enemyType;
 	public int health = 30;
 	public DeathAnimation deathAnimation = DeathAnimation.Front;
@@ -15,13 +12,7 @@ public class BotEnemy : MonoBehaviour
 	void OnEnable()
 	{
 		hp = health;
-		active.Add(this);
 		GameController.instance.botsMet++;
-	}
-
-	void OnDisable()
-	{
-		active.Remove(this);
 	}
 
 	public void TakeDamage(int damage)

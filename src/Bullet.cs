@@ -45,7 +45,7 @@ public class Bullet : MonoBehaviour
 			boss.TakeDamage(damage);
 		int secondDamage = Mathf.RoundToInt(damage * secondaryMod);
 		if (explosive)
-			foreach (BotEnemy near in BotEnemy.active.ToArray())
+			foreach (BotEnemy near in FindObjectsOfType<BotEnemy>())
 				if (near != bot && (near.transform.position - transform.position).magnitude < EXPLOSION_RADIUS)
 					near.TakeDamage(secondDamage);
 		if (pierce)
