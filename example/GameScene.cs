@@ -57,6 +57,7 @@ public static class GameScene
 		game.tutorialLevel.nextLevel = game.levels.transform.GetChild(0).GetComponent<LevelData>();
 		game.pausedSnapshot = new AudioMixerSnapshot();
 		game.unpausedSnapshot = new AudioMixerSnapshot();
+		game.musicSource = game.gameObject.AddComponent<AudioSource>();
 
 		TutorialController tutor = SceneKit.Obj("TutorialController").AddComponent<TutorialController>();
 		tutor.tutorialPanel = ui.GetComponentInChildren<UITutorialPanel>();
@@ -237,10 +238,12 @@ public static class GameScene
 		Trigger(transition, "Exit", 15f).AddComponent<LoadLevelTrigger>();
 
 		GameObject start = Segment("StartBlock", true);
-		// Bots, and a bump across the road that drops rocks ahead.
+		// Bots, a bump across the road that drops rocks ahead, fast reload and double damage.
 		GameObject bots = Segment("BotsBlock", true);
 		foreach (float x in lanes)
 			Bot(bots, x, 20f);
+		Pickup("FastReload", Group(bots, 2), -1.5f, 12f, false, BonusItemType.FastReload);
+		Pickup("DoubleDamage", Group(bots, 2), 1.5f, 12f, false, BonusItemType.DoubleDamage);
 		RockSpawningBomp bump = Child("Bump", Group(bots, 2), 0f, 4f).AddComponent<RockSpawningBomp>();
 		SceneKit.Box(bump.gameObject, new Vector3(ROAD, 0.2f, 1f), false);
 		bump.explosion = SceneKit.Prefab("Explosion");
@@ -252,18 +255,21 @@ public static class GameScene
 		rock.AddComponent<TimedDisable>();
 		Block(rock, "Rock", 0f, 0f, 1.2f, 0.5f, 1f, ObstacleType.Rock, DeathAnimation.Front);
 		bump.fallingRocks = new[] { rock };
-		// A cactus, a low rock to jump with coins along the jump, a magnet.
+		// A cactus, a low rock to jump with coins along the jump, a magnet, a weapon boost and a crystal.
 		GameObject rocks = Segment("ObstaclesBlock", true);
 		Block(Group(rocks, 2), "Cactus", -1.5f, 12f, 1.2f, 1f, 2f, ObstacleType.Cactus, DeathAnimation.Front);
 		Block(Group(rocks, 2), "LowRock", 0f, 24f, 1.2f, 0.5f, 1f, ObstacleType.Rock, DeathAnimation.Front).jumpingObstacle = true;
 		Child("Jump", Group(rocks, 2), 0f, 20f).AddComponent<TrajectoryGenerator>().generatedObject = coin;
 		Pickup("Magnet", Group(rocks, 2), 1.5f, 15f, false, BonusItemType.Magnet);
-		// Two bots behind a hole across the road, and double coins.
+		Pickup("WeaponLvlBoost", Group(rocks, 2), -1.5f, 24f, false, BonusItemType.WeaponLvlBoost);
+		Pickup("Crystal", Group(rocks, 2), 1.5f, 26f, false, BonusItemType.Crystal);
+		// Two bots behind a hole across the road, double coins and a horseshoe.
 		GameObject mixed = Segment("MixedBlock", true);
 		Bot(mixed, 0f, 25f);
 		Bot(mixed, 1.5f, 25f);
 		Block(Group(mixed, 2), "Hole", 0f, 10f, ROAD, 0.25f, 0.5f, ObstacleType.Hole, DeathAnimation.Fall).jumpingObstacle = true;
 		Pickup("DoubleCoins", Group(mixed, 2), -1.5f, 20f, false, BonusItemType.DoubleCoins);
+		Pickup("HorseShoe", Group(mixed, 2), 0f, 18f, false, BonusItemType.HorseShoe);
 		GameObject[] blocks = { start, bots, rocks, mixed };
 
 		levels = SceneKit.Prefab("Levels");
@@ -274,6 +280,7 @@ public static class GameScene
 			string biome = i <= 3 ? "_Sand" : i <= 7 ? "_Canyon" : "_Cave";
 			LevelData level = Level(infinite ? "LevelInfinite" : "Level" + i, infinite ? "LevelInfinite" : "Level" + i + biome, levels, i, blocks, transition);
 			level.infinite = infinite;
+			level.reverb = biome == "_Cave";
 			level.levelBlocks = new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(10f, 1f), new Keyframe(50f, 2f), new Keyframe(100f, 3f));
 			if (previous != null && !infinite)
 				previous.nextLevel = level;
@@ -306,6 +313,7 @@ public static class GameScene
 		level.levelSpeed = new LevelSpeed { min = 0.2f + 0.01f * index, max = 0.3f + 0.01f * index };
 		level.enviromentPrefabs = new List<GameObject>(blocks);
 		level.levelTransitionBlock = transition;
+		level.music = Clip(levelName + "Music");
 		Boss boss = SceneKit.Prefab("Boss" + index).AddComponent<Boss>();
 		boss.health = 100 + 30 * index;
 		boss.bossGoldReward = new[] { 100 + 20 * index, 200 + 40 * index, 300 + 60 * index };

@@ -1,6 +1,7 @@
 // Scene 0, the menu: its panels, shop tabs, rewards, achievements and notifications as the real scene holds them.
 using System;
 using System.Collections.Generic;
+using Datamodel;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
@@ -75,11 +76,11 @@ public static class MenuScene
 		Open("Shop", panel, PanelEnum.ShopPanel);
 		Open("Achievements", panel, PanelEnum.AchievementsPanel);
 
-		rewards.dailyRewardButton = Btn("DailyReward", panel, rewards.GetDailyReward);
+		rewards.dailyRewardButton = Btn("DailyReward", panel, rewards.GetDailyReward, ChestSound);
 		rewards.dailyRewardButton.interactable = false;
 		rewards.dailyRewardButton.gameObject.AddComponent<UIPulsate>();
 		rewards.dailyRewardText = SceneKit.Text("DailyRewardTimer", rewards.dailyRewardButton.gameObject);
-		rewards.adsRewardButton = Btn("AdReward", panel, rewards.ShowAd).gameObject;
+		rewards.adsRewardButton = Btn("AdReward", panel, rewards.ShowAd, ChestSound).gameObject;
 
 		Btn("Login", panel, () => SocialController.Instance.Login());
 		Btn("SocialAchievements", panel, () => SocialController.Instance.ShowAchievements());
@@ -118,7 +119,7 @@ public static class MenuScene
 		list.inactiveCanyon = SceneKit.Sprite("CanyonLocked");
 		list.activeCave = SceneKit.Sprite("CaveOpen");
 		list.inactiveCave = SceneKit.Sprite("CaveLocked");
-		Open("Back", panel, PanelEnum.BaseButtonsPanel);
+		Back(panel, PanelEnum.BaseButtonsPanel);
 
 		panel = Panel(PanelEnum.LevelStartPanel);
 		UILevelStartPanel start = panel.AddComponent<UILevelStartPanel>();
@@ -133,7 +134,7 @@ public static class MenuScene
 		for (int i = 0; i < start.bossImages.Length; i++)
 			start.bossImages[i] = SceneKit.Sprite("Boss" + (i + 1));
 		Btn("Start", panel, menu.StartLevel);
-		Open("Back", panel, PanelEnum.LevelsPanel);
+		Back(panel, PanelEnum.LevelsPanel);
 	}
 
 	static void ShopPanel()
@@ -144,7 +145,8 @@ public static class MenuScene
 		for (int i = 0; i < tabs.Length; i++)
 		{
 			GameObject tab = tabs[i] = SceneKit.Panel(names[i] + "Panel", shop, i == 0);
-			Button button = Btn(names[i], shop, () => menu.SelectShopTab(tab));
+			int pose = (int)(names[i] == "Weapons" ? ShopAnimationState.ANIM_WEAPON : ShopAnimationState.ANIM_DEFAULT);
+			Button button = Btn(names[i], shop, () => { menu.characterPreview.SetAnimationState(pose); menu.SelectShopTab(tab); });
 			button.gameObject.AddComponent<EventTrigger>();
 			button.gameObject.AddComponent<ButtonHighlightChild>().childImages.Add(button.GetComponent<Image>());
 		}
@@ -153,7 +155,7 @@ public static class MenuScene
 		WeaponsTab(tabs[2]);
 		BoostersTab(tabs[3]);
 		CrystalsTab(tabs[4]);
-		Open("Back", shop, PanelEnum.BaseButtonsPanel);
+		Back(shop, PanelEnum.BaseButtonsPanel);
 	}
 
 	static void CharactersTab(GameObject tab)
@@ -286,7 +288,7 @@ public static class MenuScene
 		UIAchievementPanel list = panel.AddComponent<UIAchievementPanel>();
 		list.achievementRoot = SceneKit.Ui("AchievementList", panel);
 		list.achievementPrefab = AchievementItem();
-		Open("Back", panel, PanelEnum.BaseButtonsPanel);
+		Back(panel, PanelEnum.BaseButtonsPanel);
 	}
 
 	// The notification overlay and the popups that post to it when their conditions hold.
@@ -420,15 +422,25 @@ public static class MenuScene
 		return menu.panels[(int)which] = SceneKit.Panel(which.ToString(), canvas, which == PanelEnum.BaseButtonsPanel);
 	}
 
-	// Every menu button plays the button sound first.
-	static Button Btn(string name, GameObject parent, UnityAction onClick)
+	// Every menu button plays a sound first: the button sound unless it is given another.
+	static Button Btn(string name, GameObject parent, UnityAction onClick, UnityAction sound = null)
 	{
-		return SceneKit.Button(name, parent, () => { menu.PlayButtonSound(); onClick(); });
+		return SceneKit.Button(name, parent, () => { (sound ?? menu.PlayButtonSound)(); onClick(); });
 	}
 
-	static void Open(string name, GameObject parent, PanelEnum panel)
+	static void Open(string name, GameObject parent, PanelEnum panel, UnityAction sound = null)
 	{
-		Btn(name, parent, () => menu.SelectPanel(menu.panels[(int)panel]));
+		Btn(name, parent, () => menu.SelectPanel(menu.panels[(int)panel]), sound);
+	}
+
+	static void Back(GameObject parent, PanelEnum panel)
+	{
+		Open("Back", parent, panel, () => UISoundController.instance.PlayBackButtonSound());
+	}
+
+	static void ChestSound()
+	{
+		UISoundController.instance.PlayOpenChest();
 	}
 
 	static Button ActionButton(GameObject tab, UnityAction onClick, out GameObject buy, out GameObject equip)

@@ -25,6 +25,8 @@ public static class Placeholders
 		CharacterSlots slots = model.AddComponent<CharacterSlots>();
 		slots.hatSlot = StandIn.Asset("HatSlot", model).transform;
 		slots.weaponSlot = StandIn.Asset("WeaponSlot", model).transform;
+		slots.characterStartSound = Resources.Load<AudioClip>("Sounds/" + Name(path) + "Start");
+		slots.bossDefeatedSound = Resources.Load<AudioClip>("Sounds/" + Name(path) + "BossDefeated");
 		if (inGame)
 			StandIn.Asset("Body", model).AddComponent<SkinnedMeshRenderer>();
 		return model;

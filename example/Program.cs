@@ -60,21 +60,28 @@ public static class Program
 		StandIn.Frame();
 	}
 
-	// NAME, or PARENT/NAME where several buttons share a name.
+	// NAME, or PARENT/NAME where several buttons share a name: a button's onClick, or a toggle flipped.
 	public static bool Click(string name)
 	{
-		Button button = UnityEngine.Object.FindObjectsOfType<Button>().FirstOrDefault(b => (b.name == name || b.transform.parent != null && b.transform.parent.name + "/" + b.name == name) && b.interactable);
-		if (button == null)
+		Selectable target = Clickable().FirstOrDefault(s => s.name == name || ParentAndName(s) == name);
+		if (target == null)
 		{
 			Console.WriteLine("no active button " + name);
 			return false;
 		}
-		button.onClick.Invoke();
+		if (target is Toggle toggle)
+			toggle.isOn = !toggle.isOn;
+		else
+			((Button)target).onClick.Invoke();
 		StandIn.Frame();
 		return true;
 	}
 
-	// The renderer's stand-in: every active text with its object's name, then the active panels.
+	static Selectable[] Clickable() => UnityEngine.Object.FindObjectsOfType<Selectable>().Where(s => (s is Button || s is Toggle) && s.interactable).ToArray();
+
+	static string ParentAndName(Component c) => c.transform.parent != null ? c.transform.parent.name + "/" + c.name : c.name;
+
+	// The renderer's stand-in: every active text with its object's name, the active panels, then what click takes.
 	public static void PrintScreen()
 	{
 		foreach (Text text in UnityEngine.Object.FindObjectsOfType<Text>())
@@ -83,5 +90,7 @@ public static class Program
 		string panels = string.Join(", ", UnityEngine.Object.FindObjectsOfType<Transform>()
 			.Where(t => t.name.EndsWith("Panel")).Select(t => t.name));
 		Console.WriteLine("  [panels: " + panels + "]");
+		Selectable[] clickable = Clickable();
+		Console.WriteLine("  [buttons: " + string.Join(", ", clickable.Select(s => clickable.Count(o => o.name == s.name) > 1 ? ParentAndName(s) : s.name)) + "]");
 	}
 }

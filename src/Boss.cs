@@ -34,8 +34,10 @@ public class Boss : MonoBehaviour
 		if (hp > 0)
 			return;
 		LevelData level = GameController.instance.currentLevel;
+		// The reward is paid at the first defeat at each difficulty only.
+		if (!PlayerDataHelper.instance.IsBossDefeated(level.levelName, level.levelDifficulty))
+			PlayerController.instance.AddGold(bossGoldReward[level.levelDifficulty - 1], false);
 		PlayerDataHelper.instance.SetBossDefeated(level.levelName, level.levelDifficulty);
-		PlayerController.instance.AddGold(bossGoldReward[level.levelDifficulty - 1], false);
 		UIController.instance.SetBossDefeated();
 		PlayerController.instance.PlayBossDefeated();
 		GameController.instance.BossDefeated();

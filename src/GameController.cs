@@ -17,6 +17,7 @@ public class GameController : MonoBehaviour
 	public LevelData tutorialLevel; // played first until the tutorial is done
 	public AudioMixerSnapshot pausedSnapshot;
 	public AudioMixerSnapshot unpausedSnapshot;
+	public AudioSource musicSource;
 
 	[HideInInspector] public GameState gameState = GameState.STATE_MENU;
 	[HideInInspector] public LevelData currentLevel;
@@ -94,6 +95,7 @@ public class GameController : MonoBehaviour
 		StartLevel(currentLevel, 0f);
 		gameState = GameState.STATE_PLAYING;
 		EventManager.TriggerEvent("NewGame");
+		PlayerController.instance.GetComponent<PlayerSound>().PlayStartSound();
 		LayRoad();
 	}
 
@@ -110,6 +112,10 @@ public class GameController : MonoBehaviour
 		transitionAt = Infinite ? LevelDistance : float.MaxValue;
 		kills = botsMet = coinsPicked = coinsMissed = 0;
 		weaponUsed = false;
+		musicSource.clip = level.music;
+		musicSource.loop = true;
+		musicSource.bypassReverbZones = !level.reverb;
+		musicSource.Play();
 	}
 
 	public void AddDistance(float d)

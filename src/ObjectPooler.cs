@@ -5,6 +5,8 @@ public class ObjectPooler : MonoBehaviour
 {
 	public static ObjectPooler instance = null;
 
+	const float TRAJECTORY_STEP = 0.2f;
+
 	Dictionary<GameObject, List<GameObject>> pools = new Dictionary<GameObject, List<GameObject>>();
 
 	void Awake()
@@ -40,12 +42,14 @@ public class ObjectPooler : MonoBehaviour
 		return pooled;
 	}
 
-	// Lays active copies along the flight from origin at the times start, start + step, ... until it
-	// falls back to the origin's height; alongPath turns each copy to face its direction of flight.
-	public void DrawTrajectory(GameObject prefab, Vector3 origin, Vector3 velocity, float start, float step, bool alongPath)
+	// Lays active copies along the flight from origin, one every TRAJECTORY_STEP seconds, from the
+	// fraction start of its time in the air to the fraction end (0 and 1: from the origin back to
+	// the origin's height); alongPath turns each copy to face its direction of flight.
+	public void DrawTrajectory(GameObject prefab, Vector3 origin, Vector3 velocity, float start, float end, bool alongPath)
 	{
 		Vector3 gravity = new Vector3(0f, -9.81f, 0f);
-		for (float t = start; velocity.y * t + gravity.y * t * t / 2 >= 0; t += step)
+		float flight = 2f * velocity.y / -gravity.y;
+		for (float t = start * flight; t <= end * flight; t += TRAJECTORY_STEP)
 		{
 			float pitch = alongPath ? (float)System.Math.Atan2(-(velocity.y + gravity.y * t), velocity.z) * 180f / Mathf.PI : 0f;
 			GetPooledObject(prefab, origin + velocity * t + gravity * t * t / 2, Quaternion.Euler(pitch, 0f, 0f), true);

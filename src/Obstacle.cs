@@ -9,9 +9,20 @@ public class Obstacle : MonoBehaviour
 	public DeathAnimation deathAnimation;
 	public ObstacleType obstacleType;
 
+	bool laid; // laid on a segment since a detector last marked it
+
+	void OnEnable()
+	{
+		laid = true;
+	}
+
+	// The first detector that the obstacle leaves after it is laid clears the old lane marks; the
+	// others of the same pass add theirs.
 	public void ResetPosition()
 	{
-		obstaclePosition = new ObstaclePosition();
+		if (laid)
+			obstaclePosition = new ObstaclePosition();
+		laid = false;
 	}
 
 	void OnTriggerEnter(Collider other)

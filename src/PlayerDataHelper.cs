@@ -507,6 +507,7 @@ public class PlayerDataHelper : MonoBehaviour
 			data.variables.Add(new VariableStorage { variableId = variableId, value = value });
 		else
 			variable.value = value;
+		data.StorePlayerData();
 	}
 
 	public DateTime LastDailyRewardDate

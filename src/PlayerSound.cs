@@ -60,6 +60,11 @@ public class PlayerSound : MonoBehaviour
 		effectSource.PlayOneShot(mountSounds[(int)state].hit);
 	}
 
+	public void PlayStartSound()
+	{
+		effectSource.PlayOneShot(GetComponentInChildren<CharacterSlots>().characterStartSound);
+	}
+
 	public void PlayBossDefeated()
 	{
 		effectSource.PlayOneShot(GetComponentInChildren<CharacterSlots>().bossDefeatedSound);

@@ -20,7 +20,7 @@ public class UILevelDifficultySelection : MonoBehaviour
 		if (open)
 		{
 			highestOpen = 1;
-			while (highestOpen < 3 && PlayerDataHelper.instance.IsLevelCompleted(levelName, highestOpen))
+			while (highestOpen <= 3 && PlayerDataHelper.instance.IsLevelCompleted(levelName, highestOpen))
 				highestOpen++;
 		}
 

@@ -13,18 +13,22 @@ namespace UnityEngine
 		public bool loop;
 		public float volume = 1f;
 		public float pitch = 1f;
+		public bool bypassReverbZones;
 		public bool isPlaying { get; private set; }
 
-		// Stand-in records: the last clip started by Play or PlayOneShot, and how many were started.
-		public AudioClip lastPlayed { get; private set; }
-		public int playCount { get; private set; }
+		[System.NonSerialized] readonly System.Collections.Generic.List<AudioClip> played = new System.Collections.Generic.List<AudioClip>();
+
+		// Stand-in records: every clip started by Play or PlayOneShot in order, the last one, how many.
+		public System.Collections.Generic.IReadOnlyList<AudioClip> playedClips => played;
+		public AudioClip lastPlayed => played.Count > 0 ? played[played.Count - 1] : null;
+		public int playCount => played.Count;
 
 		public void Play() { isPlaying = true; Played(clip); }
 		public void Stop() { isPlaying = false; }
 		public void PlayOneShot(AudioClip clip) { Played(clip); }
 		public void PlayOneShot(AudioClip clip, float volumeScale) { Played(clip); }
 
-		void Played(AudioClip played) { lastPlayed = played; playCount++; }
+		void Played(AudioClip clip) { played.Add(clip); }
 	}
 }
 

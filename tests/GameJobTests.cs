@@ -164,6 +164,16 @@ public class GameJobTests : RunTest
 	public void J4_PowerUpTimers_HorseshoeMount_BullAfter20Kills()
 	{
 		Play(setup: () => D.CompleteLevel("Level10", 1, new LevelMissions()));
+		Pickup reload = Object.FindObjectsOfType<Pickup>().Where(p => p.bonus == BonusItemType.FastReload).OrderBy(p => p.transform.position.z).First();
+		Key("Horizontal", reload.transform.position.x / 1.5f);
+		while (reload.transform.position.z > P.transform.position.z + 2f)
+			StandIn.Frame();
+		Press("AButton");
+		StandIn.Run(0.3f);
+		Assert.Equal("6/6", Text("Ammo")); // refilled as it is picked up
+		Assert.Single(UIController.instance.bonusPanel.GetComponentsInChildren<BonusTimerUI>());
+		G.NewGame(false);
+
 		Pickup bonus = Ahead<Pickup>();
 		bonus.coin = false;
 		bonus.bonus = BonusItemType.DoubleCoins;
@@ -200,7 +210,8 @@ public class GameJobTests : RunTest
 		float z = P.transform.position.z;
 		Assert.True(Object.FindObjectsOfType<LevelSegment>().Max(s => s.transform.position.z) + 30f >= z + 120f);
 		Assert.True(Active<BotEnemy>(b => b.transform.position.z > z) > 0);
-		Assert.True(Active<Pickup>(p => p.coin && p.transform.position.y > 1f) > 0); // coins along a jump
+		Vector3 jump = Object.FindObjectsOfType<TrajectoryGenerator>().First().transform.position;
+		Assert.True(Active<Pickup>(p => p.coin && p.transform.position.y > 0.1f && p.transform.position.z > jump.z && p.transform.position.z < jump.z + 30f) >= 8); // coins along a jump's arc
 		Assert.True(Shown("FallingRock(Clone)"));
 
 		G.AddDistance(300f);

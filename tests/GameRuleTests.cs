@@ -26,17 +26,22 @@ public class GameRuleTests : RunTest
 		Assert.Equal(hit, M.CheckObstacleHit(jumping, dodging, notJumping));
 	}
 
-	// Switching from the centre lane to the right one when the obstacle is met.
+	// Switching from the centre lane to the right one when an obstacle, marked by the lanes' detectors, is met.
 	[Theory]
-	[InlineData(false, true, 0f, true, 1)] // the lane left is clear: bumped back to it
-	[InlineData(true, true, 1.5f, false, 0)] // both lanes blocked: a real hit costs the mount
-	[InlineData(true, false, 1.5f, true, 0)] // only the lane left is blocked: nothing
-	public void HitObstacle_WhileSwitchingLanes_SideBumpOrHit(bool center, bool right, float x, bool mounted, int bumps)
+	[InlineData(1.5f, 1f, 0f, true, 1)] // only the lane entered is blocked: bumped back to the lane left
+	[InlineData(0f, 4.5f, 1.5f, false, 0)] // across the road: a real hit costs the mount
+	[InlineData(0f, 1f, 1.5f, true, 0)] // only the lane left is blocked: nothing
+	public void HitObstacle_WhileSwitchingLanes_SideBumpOrHit(float obstacleX, float width, float x, bool mounted, int bumps)
 	{
 		Play();
+		Obstacle obstacle = Ahead<Obstacle>(14f);
+		obstacle.transform.position += Vector3.right * obstacleX;
+		obstacle.GetComponent<BoxCollider>().size = new Vector3(width, 1f, 1f);
+		while (obstacle.transform.position.z > P.transform.position.z + 6f)
+			StandIn.Frame();
 		Key("Horizontal", 1);
 		Assert.True(M.Moving);
-		M.HitObstacle(new ObstaclePosition { center = center, right = right }, DeathAnimation.Front, ObstacleType.Rock);
+		M.HitObstacle(obstacle.obstaclePosition, DeathAnimation.Front, ObstacleType.Rock);
 		StandIn.Run(0.3f);
 		Assert.Equal(x, X, 2);
 		Assert.Equal(mounted, P.Mounted);
@@ -137,14 +142,19 @@ public class GameRuleTests : RunTest
 		Assert.Equal(crystals + 2, D.Crystals);
 	}
 
+	// Level1's boss was beaten at NORMAL before.
 	[Theory]
-	[InlineData(1, 130f)]
-	[InlineData(3, 260f)] // the modifiers' ratio 2.0 / 1.0
-	public void Boss_StartsWithHealthScaledByTheDifficulty(int d, float health)
+	[InlineData(1, 130f, 0f)]
+	[InlineData(3, 260f, 360f)] // the modifiers' ratio 2.0 / 1.0; a first win at VETERAN pays its reward
+	public void Boss_HealthScaledByTheDifficulty_RewardPaidAtTheFirstDefeatOnly(int d, float health, float reward)
 	{
-		Play("Level1", d, d - 1);
+		Play("Level1", d, d - 1, () => D.SetBossDefeated("Level1", 1));
 		G.AddDistance(G.LevelDistance);
 		StandIn.Frame();
 		Assert.Equal(health, Find<Slider>("BossHealth").maxValue);
+		float gold = P.gold;
+		Object.FindObjectOfType<Boss>().TakeDamage((int)health);
+		Assert.Equal(gold + reward, P.gold);
+		Assert.True(D.IsBossDefeated("Level1", d));
 	}
 }

@@ -32,6 +32,9 @@ public class MenuJobTests : MenuTest
 		D.SetBossDefeated("Level1", 1);
 		D.CompleteLevel("Level10", 1, new LevelMissions());
 		D.SetBossDefeated("Level10", 1);
+		D.OpenLevel("Level5");
+		for (int d = 1; d <= 3; d++)
+			D.CompleteLevel("Level5", d, new LevelMissions());
 		LoadScene(0);
 		Assert.True(On("Endless"));
 		Assert.False(Shown("EndlessLocked"));
@@ -44,6 +47,7 @@ public class MenuJobTests : MenuTest
 		Assert.False(On("Level1/Veteran"));
 		Assert.False(On("Level2/Normal"));
 		Assert.Equal("SandLocked", Get<Image>("Level2").sprite.name);
+		Assert.All(Get<Transform>("Level5").GetComponentsInChildren<UIDifficultyButton>(), b => Assert.True(b.button.interactable && b.starImage.enabled));
 		Click("Level1/Hard");
 		Assert.Equal("LEVEL 1", Text("Level"));
 		Assert.False(Shown("BossCollected"));
@@ -84,6 +88,8 @@ public class MenuJobTests : MenuTest
 	{
 		D.Crystals = 15;
 		Tab("Hats");
+		Click("RandomHat");
+		Assert.True(D.IsRandomHat);
 		Click("HatStraw");
 		Assert.Equal("10", Text("HatPrice"));
 		Assert.Equal("+5%", Text("DamageBonus"));
@@ -92,6 +98,7 @@ public class MenuJobTests : MenuTest
 		Assert.Equal(Color.white, Get<Image>("HatStraw").color);
 		Click("HatsPanel/BuyEquip");
 		Assert.Equal(1, D.GetCurrentHatId);
+		Assert.False(D.IsRandomHat);
 		Assert.False(Shown("HatsPanel"));
 		Assert.True(Shown("CharactersPanel"));
 		Assert.NotNull(Get<Transform>("Straw(Clone)"));
@@ -249,10 +256,14 @@ public class MenuJobTests : MenuTest
 		Assert.StartsWith("04:59:", Text("DailyRewardTimer"));
 		Tab("Boosters");
 		Assert.Equal("StarOn", Get<Image>("Magnet/Star0").sprite.name);
+		Click("CloseNotification");
+		Restart();
+		LoadScene(0);
+		Assert.False(Shown("NotificationPanel")); // the chest tip stays closed
 	}
 
 	[Fact]
-	public void J18_UiEffects_PulsateBannerHighlightAndSound()
+	public void J18_UiEffects_PulsateBannerHighlightPoseAndSounds()
 	{
 		Transform daily = Get<Transform>("DailyReward");
 		StandIn.Run(0.2f);
@@ -273,5 +284,22 @@ public class MenuJobTests : MenuTest
 		Assert.Equal(Get<Button>("Hats").colors.pressedColor, Get<Image>("Hats").color);
 		Get<ButtonHighlightChild>("Boosters").PointerDown(null);
 		Assert.Equal(Color.white, Get<Image>("Hats").color);
+		Click("Weapons");
+		Assert.Equal("CheckWeapon", Get<UIShopPanelCharacter>("CharacterPreview").character.GetComponent<Animator>().lastTrigger);
+		Click("Characters");
+		Assert.Equal("Default", Get<UIShopPanelCharacter>("CharacterPreview").character.GetComponent<Animator>().lastTrigger);
+		Click("ShopPanel/Back");
+		Assert.Equal(Resources.Load<AudioClip>("Sounds/BackButton"), sound.lastPlayed);
+		Click("DailyReward");
+		Assert.Contains(Resources.Load<AudioClip>("Sounds/ChestOpen"), sound.playedClips);
+
+		D.TutorialDone = true;
+		GlobalGameController.instance.currentLevel = "Level8";
+		LoadScene(1);
+		AudioSource music = GameController.instance.musicSource;
+		Assert.True(music.isPlaying && music.loop && !music.bypassReverbZones); // the cave's reverb
+		Assert.Equal("Level8Music", music.clip.name);
+		AudioSource effects = PlayerController.instance.GetComponent<PlayerSound>().effectSource;
+		Assert.EndsWith("Start", effects.lastPlayed.name);
 	}
 }
