@@ -54,11 +54,11 @@ public class PlayerInput : MonoBehaviour
 
 			// A touch that starts on UI never begins a swipe. The check covers every active
 			// finger.
-			if (touch.phase == TouchPhase.Began && !IsPointerOverUI())
+			if (touch.phase == TouchPhase.Began)
 			{
 				touchStart = touch.position;
 				moved = false;
-				touchStarted = true;
+				touchStarted = !IsPointerOverUI();
 			}
 
 			else if (touch.phase == TouchPhase.Moved || touch.phase == TouchPhase.Stationary)

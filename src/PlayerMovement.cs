@@ -330,9 +330,9 @@ public class PlayerMovement : MonoBehaviour { //principal script that a lot of o
 		Vector3 origin = transform.position;
 		origin.x = PlayerPositionX;
 		// The impulse above only takes effect in the next physics step, so the upward velocity is
-		// added by hand. PlayerSpeed is per fixed step, and 1/fixedDeltaTime turns it into per
-		// second (×50 at 0.02 s).
-		Vector3 vel = rig.velocity + Vector3.up * JUMP_FORCE * 3 + new Vector3(0,0, GameController.instance.PlayerSpeed * (1/Time.fixedDeltaTime));
+		// added by hand. The forward speed, bull included, is per 0.02 s as FixedUpdate moves it,
+		// and 1/0.02 turns it into per second (×50).
+		Vector3 vel = rig.velocity + Vector3.up * JUMP_FORCE * 3 + new Vector3(0,0, PlayerController.instance.PlayerSpeedTotal * (1/0.02f));
 		ObjectPooler.instance.DrawTrajectory(coins, origin, vel, 0.1f, 0.8f, false);
 
 		//trigger jump sound
@@ -482,7 +482,7 @@ public class PlayerMovement : MonoBehaviour { //principal script that a lot of o
 		}		
 		
 		//turn off stars after a while
-		if (starsParticle.activeInHierarchy) {
+		if (starsParticle && starsParticle.activeInHierarchy) {
 			disableStarsTimer -= Time.deltaTime;
 			if (disableStarsTimer <= 0f)
 				DisableStars ();
@@ -738,10 +738,10 @@ public class PlayerMovement : MonoBehaviour { //principal script that a lot of o
 		PlayerDataHelper.instance.GroupAchievIncrement(AchievementController.SIDE_BUMP, 1);
 		//set us back the way we were before the last movement
 		if(oldPosition > position) {
-			anim.SetTrigger("HitRight");
+			anim.SetTrigger("HitLeft");
 		}
 		else {
-			anim.SetTrigger("HitLeft");
+			anim.SetTrigger("HitRight");
 		}
 
 		position = oldPosition;

@@ -24,10 +24,9 @@ public class SocialController : MonoBehaviour, ISocialConnect
         {
             //Then destroy this. This enforces our singleton pattern, meaning there can only ever be one instance of a SocialController.
             Destroy(gameObject);
+            return;
         }
 
-        // This runs even for a duplicate that was just destroyed, since Destroy takes effect
-        // later, so Initialize may run twice.
         socialConnect = new GooglePlayScr();
 
         Initialize();

@@ -49,7 +49,7 @@ public class UICharactersTab : MonoBehaviour
 	{
 		if(currentSelectedChar != charId)
 		{
-			LoadEquippedCharacter(charId, currentSelectedSkin, -1, -1);
+			LoadEquippedCharacter(charId, 0, -1, -1);
 		}
 
 		currentSelectedChar = charId;
@@ -120,13 +120,13 @@ public class UICharactersTab : MonoBehaviour
 	{
 		UIMenuController.instance.LoadCharacter(currentSelectedChar, currentSelectedSkin);
 		// Refreshes the panel so the equip button turns off for the skin now worn.
-		SelectCharacter(currentSelectedChar);
+		SelectSkin(currentSelectedSkin);
 	}
 
 	public void BuyCharacter()
 	{
 		PlayerDataHelper.instance.BuyCharacter(currentSelectedChar, currentSelectedSkin);
-		SelectCharacter(currentSelectedChar);
+		SelectSkin(currentSelectedSkin);
 	}
 
 	public void SetCash()

@@ -115,6 +115,7 @@ public class UILevelMaskScroll : MonoBehaviour {
     public void CloseMission()
     {
         opened = false;
+        tableHightlight.enabled = false;
 
         moving = true;
         targetPosition = closedMaskPosition;

@@ -118,6 +118,10 @@ public class UITutorialPanel : MonoBehaviour {
 
             image.color = c;
 
+            c = text.color;
+            c.a -= Time.deltaTime * FADING_SPEED;
+            text.color = c;
+
             if(image.color.a <= 0f)
                 fading = false;
         }

@@ -76,6 +76,15 @@ public class GameJobTests : RunTest
 		Program.Swipe("right");
 		StandIn.Run(0.2f);
 		Assert.Equal(0f, X, 2);
+		StandIn.AddTouch(TouchPhase.Began, new Vector2(100, 500)); // a quick tap, then a touch on the HUD
+		StandIn.Frame();
+		StandIn.AddTouch(TouchPhase.Ended, new Vector2(100, 500));
+		StandIn.Frame();
+		StandIn.pointerOverUI = true;
+		Program.Touch(new Vector2(500, 500), TouchPhase.Stationary);
+		StandIn.pointerOverUI = false;
+		StandIn.Run(0.2f);
+		Assert.Equal(0f, X, 2);
 		Pickup coin = Object.FindObjectsOfType<Pickup>().Where(p => p.coin && p.transform.position.z > P.transform.position.z + 3f)
 			.OrderBy(p => p.transform.position.z).First();
 		if (coin.transform.position.x != 0f)

@@ -73,11 +73,13 @@ public class MenuJobTests : MenuTest
 		Assert.Equal("800", Text("CharacterPrice"));
 		Click("CharactersPanel/BuyEquip");
 		Assert.Equal(200, D.Gold);
-		Click("Skin1");
-		Assert.True(Shown("EquipText"));
+		Assert.True(Shown("EquipText") && On("CharactersPanel/BuyEquip")); // the bought skin stays selected
 		Click("CharactersPanel/BuyEquip");
 		Assert.Equal(1, D.CurrentPlayerSkin);
+		Assert.False(On("CharactersPanel/BuyEquip")); // and is worn
 		Assert.Equal("CowboyDark(Clone)", Get<UIShopPanelCharacter>("CharacterPreview").character.name);
+		Click("Cowgirl");
+		Assert.True(Shown("CowgirlClassic(Clone)") && !Shown("CowgirlRed(Clone)")); // her first skin
 		D.TutorialDone = true;
 		LoadScene(1);
 		Assert.Equal("CowboyDark(Clone)", PlayerController.instance.GetComponentInChildren<CharacterSlots>().name);
