@@ -1,4 +1,4 @@
-// The game scene's jobs (J1..J6), each driven through the example's scene by input, clicks and frames.
+// The game scene's jobs, each driven through the example's scene by input, clicks and frames.
 using System;
 using System.Linq;
 using UnityEngine;
@@ -67,7 +67,7 @@ public abstract class RunTest : GameTest
 public class GameJobTests : RunTest
 {
 	[Fact]
-	public void J1_RunAndSteer_KeysAndSwipesSwitchLanes_DistanceAndGoldGrowOnHud()
+	public void RunAndSteer_KeysAndSwipesSwitchLanes_DistanceAndGoldGrowOnHud()
 	{
 		Play();
 		Key("Horizontal", -1);
@@ -101,7 +101,7 @@ public class GameJobTests : RunTest
 	[InlineData(0, 3, "1/2")] // the shotgun's three pellets take one shell
 	[InlineData(2, 1, "18/20")] // the machinegun fires on by itself
 	[InlineData(3, 1, "0/1")]
-	public void J2_ShootEachWeaponType_FiresItsBulletsSpendsAmmoAndReloads(int weapon, int bullets, string ammo)
+	public void ShootEachWeaponType_FiresItsBulletsSpendsAmmoAndReloads(int weapon, int bullets, string ammo)
 	{
 		Play(setup: () => { if (weapon != 1) D.UpgradeWeapon(weapon); D.EquipWeapon(weapon); });
 		string full = Text("Ammo");
@@ -117,7 +117,7 @@ public class GameJobTests : RunTest
 	}
 
 	[Fact]
-	public void J3_Obstacles_MountLostAndBack_DeathRevivesGameOverRestartMenu()
+	public void Obstacles_MountLostAndBack_DeathRevivesGameOverRestartMenu()
 	{
 		Play(setup: () => D.Crystals = 1);
 		Obstacle side = Ahead<Obstacle>(14f);
@@ -170,7 +170,7 @@ public class GameJobTests : RunTest
 	}
 
 	[Fact]
-	public void J4_PowerUpTimers_HorseshoeMount_BullAfter20Kills()
+	public void PowerUpTimers_HorseshoeMount_BullAfter20Kills()
 	{
 		Play(setup: () => D.CompleteLevel("Level10", 1, new LevelMissions()));
 		Pickup reload = Object.FindObjectsOfType<Pickup>().Where(p => p.bonus == BonusItemType.FastReload).OrderBy(p => p.transform.position.z).First();
@@ -211,7 +211,7 @@ public class GameJobTests : RunTest
 	}
 
 	[Fact]
-	public void J5_LevelFlow_RoadBotsCoinsRocks_BossRewardLevelEnd_NextLevelAtItsDifficulty()
+	public void LevelFlow_RoadBotsCoinsRocks_BossRewardLevelEnd_NextLevelAtItsDifficulty()
 	{
 		Play(setup: () => D.CompleteLevel("Level2", 1, new LevelMissions()));
 		P.TempInvincibleOn(9f);
@@ -254,7 +254,7 @@ public class GameJobTests : RunTest
 	}
 
 	[Fact]
-	public void J5_InfiniteMode_RewardAtEachTransition_TopScoreKept()
+	public void InfiniteMode_RewardAtEachTransition_TopScoreKept()
 	{
 		Play("LevelInfinite");
 		P.TempInvincibleOn(9f);
@@ -276,7 +276,7 @@ public class GameJobTests : RunTest
 	}
 
 	[Fact]
-	public void J6_Tutorial_HintLocksOtherControls_RollsBackInsteadOfDying()
+	public void Tutorial_HintLocksOtherControls_RollsBackInsteadOfDying()
 	{
 		LoadScene(1);
 		StandIn.Run(3.4f);

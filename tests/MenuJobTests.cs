@@ -25,7 +25,7 @@ public abstract class MenuTest : GameTest
 public class MenuJobTests : MenuTest
 {
 	[Fact]
-	public void J7_LevelSelect_LocksDifficultiesMissionsBossHorseshoeEndlessAndStart()
+	public void LevelSelect_LocksDifficultiesMissionsBossHorseshoeEndlessAndStart()
 	{
 		D.TutorialDone = true;
 		D.CompleteLevel("Level1", 1, new LevelMissions { killHalf = true });
@@ -65,7 +65,7 @@ public class MenuJobTests : MenuTest
 	}
 
 	[Fact]
-	public void J8_CharacterShop_BuysAndEquipsSkin()
+	public void CharacterShop_BuysAndEquipsSkin()
 	{
 		D.Gold = 1000;
 		Click("Shop");
@@ -86,7 +86,7 @@ public class MenuJobTests : MenuTest
 	}
 
 	[Fact]
-	public void J9_HatShop_BuysAndEquipsHat()
+	public void HatShop_BuysAndEquipsHat()
 	{
 		D.Crystals = 15;
 		Tab("Hats");
@@ -110,7 +110,7 @@ public class MenuJobTests : MenuTest
 	}
 
 	[Fact]
-	public void J10_WeaponsTab_TutorialThenBuysAndEquipsShotgun()
+	public void WeaponsTab_TutorialThenBuysAndEquipsShotgun()
 	{
 		Click("CloseNotification");
 		Assert.True(Shown("ShopTutorialPanel"));
@@ -125,7 +125,7 @@ public class MenuJobTests : MenuTest
 	}
 
 	[Fact]
-	public void J11_Boosters_UpgradeChargesAndRefreshesAllItems()
+	public void Boosters_UpgradeChargesAndRefreshesAllItems()
 	{
 		D.Gold = 250;
 		Tab("Boosters");
@@ -140,7 +140,7 @@ public class MenuJobTests : MenuTest
 	}
 
 	[Fact]
-	public void J12_CrystalShop_ExchangesAndOnlyPaidPurchaseAdds()
+	public void CrystalShop_ExchangesAndOnlyPaidPurchaseAdds()
 	{
 		D.Crystals = 12;
 		Tab("CrystalShop");
@@ -158,7 +158,7 @@ public class MenuJobTests : MenuTest
 	}
 
 	[Fact]
-	public void J13_Rewards_DailyChestThenAdChest()
+	public void Rewards_DailyChestThenAdChest()
 	{
 		Assert.True(On("DailyReward"));
 		Assert.False(Shown("AdReward"));
@@ -177,7 +177,7 @@ public class MenuJobTests : MenuTest
 	}
 
 	[Fact]
-	public void J14_Achievements_ProgressBannerReportAndPanel()
+	public void Achievements_ProgressBannerReportAndPanel()
 	{
 		Click("Login");
 		D.GroupAchievIncrement(AchievementController.SIMPLE_JUMP, 60);
@@ -193,7 +193,7 @@ public class MenuJobTests : MenuTest
 	}
 
 	[Fact]
-	public void J15_Social_SignInAchievementsLeaderboard()
+	public void Social_SignInAchievementsLeaderboard()
 	{
 		D.GroupAchievSet(AchievementController.RELOAD, 50);
 		Assert.Empty(P.achievementProgress);
@@ -206,7 +206,7 @@ public class MenuJobTests : MenuTest
 	}
 
 	[Fact]
-	public void J15_Social_GameSubmitsTopScore()
+	public void Social_GameSubmitsTopScore()
 	{
 		D.TutorialDone = true;
 		D.SetVariable("TopScore", 1234);
@@ -219,7 +219,7 @@ public class MenuJobTests : MenuTest
 	}
 
 	[Fact]
-	public void J16_Notifications_WelcomeOnceThenChestTip()
+	public void Notifications_WelcomeOnceThenChestTip()
 	{
 		Assert.Equal("WELCOME, COWBOY! HERE IS 500 CASH FOR YOUR FIRST GUN.", Text("Notification"));
 		Click("CloseNotification");
@@ -235,7 +235,7 @@ public class MenuJobTests : MenuTest
 	}
 
 	[Fact]
-	public void J17_SavedProgress_SurvivesRestart()
+	public void SavedProgress_SurvivesRestart()
 	{
 		Click("CloseNotification");
 		D.Crystals = 40;
@@ -265,7 +265,7 @@ public class MenuJobTests : MenuTest
 	}
 
 	[Fact]
-	public void J18_UiEffects_PulsateBannerHighlightPoseAndSounds()
+	public void UiEffects_PulsateBannerHighlightPoseAndSounds()
 	{
 		Transform daily = Get<Transform>("DailyReward");
 		StandIn.Run(0.2f);
