@@ -62,7 +62,7 @@ public class BoxOpenPanel : MonoBehaviour
 			if (tempRewardObject)
 			{
 				// The returned prefab is replaced by its scene instance, which OnDisable destroys.
-				tempRewardObject = Instantiate(tempRewardObject, new Vector3(0, 1, -9), Quaternion.identity) as GameObject;
+				tempRewardObject = Instantiate(tempRewardObject, new Vector3(0, 1, -9), Quaternion.identity);
 			}
 			
 			opened = true;

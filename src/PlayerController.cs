@@ -180,12 +180,12 @@ public class PlayerController : MonoBehaviour {
 		GameObject headWear = PlayerDataHelper.instance.GetHatPrefab(PlayerDataHelper.instance.CheckIfHatRandom(PlayerDataHelper.instance.GetCurrentHatId));
 		if(headWear!=null)
         {
-			GameObject currentHatPrefab = Instantiate(headWear, hatSlot.position, hatSlot.rotation) as GameObject;
+			GameObject currentHatPrefab = Instantiate(headWear, hatSlot.position, hatSlot.rotation);
 			currentHatPrefab.transform.SetParent(hatSlot);
 		}
 
 		//Weapon
-		GameObject newWeapon = Instantiate(PlayerDataHelper.instance.GetWeaponPrefab(PlayerDataHelper.instance.GetCurrentWeaponId), weaponSlot.position, weaponSlot.rotation) as GameObject;
+		GameObject newWeapon = Instantiate(PlayerDataHelper.instance.GetWeaponPrefab(PlayerDataHelper.instance.GetCurrentWeaponId), weaponSlot.position, weaponSlot.rotation);
 		newWeapon.transform.SetParent(weaponSlot);
 
 		playerMovement = GetComponent<PlayerMovement>();

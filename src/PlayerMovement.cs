@@ -88,7 +88,7 @@ public class PlayerMovement : MonoBehaviour { //principal script that a lot of o
 		speed = Vector3.zero;
 		anim = GetComponentInChildren<Animator>();
         //instantiate and match the player's model with the current mount
-        horse = Instantiate(PlayerDataHelper.instance.GetMountPrefab(PlayerDataHelper.instance.GetCurrentVehicleId), transform.position, transform.rotation) as GameObject;
+        horse = Instantiate(PlayerDataHelper.instance.GetMountPrefab(PlayerDataHelper.instance.GetCurrentVehicleId), transform.position, transform.rotation);
 		horse.transform.SetParent(transform);
         // match the player's model with the current weapon
         anim.SetFloat ("WeaponID", PlayerDataHelper.instance.GetCurrentWeaponId);
@@ -146,7 +146,7 @@ public class PlayerMovement : MonoBehaviour { //principal script that a lot of o
 	public void EnableBull(bool enable, bool startGame = false) { //enable/disable bull		
 		// The dust effect is created once, on the first call, and then reused.
 		if(bullDust == null) {
-			GameObject d = Instantiate(bullDustParticle, transform.position + Vector3.up * 0.7f, transform.rotation) as GameObject;
+			GameObject d = Instantiate(bullDustParticle, transform.position + Vector3.up * 0.7f, transform.rotation);
 			d.transform.SetParent(transform);
 			bullDust = d.GetComponent<ParticleSystem>();
 			bullDust.Stop();

@@ -164,7 +164,7 @@ public class UICharactersTab : MonoBehaviour
 			currentSkin = skinId;
 		}
 
-		character = Instantiate(PlayerDataHelper.instance.GetPlayerShopSkinPrefab(currentPlayer, currentSkin), characterPosition, Quaternion.Euler(characterRotation)) as GameObject;
+		character = Instantiate(PlayerDataHelper.instance.GetPlayerShopSkinPrefab(currentPlayer, currentSkin), characterPosition, Quaternion.Euler(characterRotation));
 
 		if(hatId != -1)
 		{
@@ -173,7 +173,7 @@ public class UICharactersTab : MonoBehaviour
 			GameObject hatPrefab = PlayerDataHelper.instance.GetHatPrefab(hatId);
 			if(hatPrefab != null)
 			{
-				GameObject hat = Instantiate(hatPrefab, hatSlot.position, hatSlot.rotation) as GameObject;
+				GameObject hat = Instantiate(hatPrefab, hatSlot.position, hatSlot.rotation);
 				hat.transform.SetParent(hatSlot);
 			}
 		}
@@ -184,7 +184,7 @@ public class UICharactersTab : MonoBehaviour
 		}
 
 		Transform newWeaponSlot = character.GetComponent<CharacterSlots>().weaponSlot;
-		GameObject weaponGO = Instantiate(PlayerDataHelper.instance.GetWeaponPrefab(weaponId), newWeaponSlot.position, newWeaponSlot.rotation) as GameObject;
+		GameObject weaponGO = Instantiate(PlayerDataHelper.instance.GetWeaponPrefab(weaponId), newWeaponSlot.position, newWeaponSlot.rotation);
 		weaponGO.transform.SetParent(newWeaponSlot);
 
 		Animator animator = character.GetComponent<Animator>();

@@ -52,7 +52,7 @@ public class UIShopPanelCharacter : MonoBehaviour {
             tmpSkinId = skinId;
         }
 
-        character = (GameObject)Instantiate(PlayerDataHelper.instance.GetPlayerShopSkinPrefab(tmpCharacterId, tmpSkinId), position, Quaternion.Euler(rotation));
+        character = Instantiate(PlayerDataHelper.instance.GetPlayerShopSkinPrefab(tmpCharacterId, tmpSkinId), position, Quaternion.Euler(rotation));
 
         Animator animator = character.GetComponent<Animator>();
         switch (currentAnimation)
@@ -79,7 +79,7 @@ public class UIShopPanelCharacter : MonoBehaviour {
             // A null prefab means no hat is attached.
             if (currentHat != null)
             {
-                GameObject hat = Instantiate(currentHat, head.position, head.rotation) as GameObject;
+                GameObject hat = Instantiate(currentHat, head.position, head.rotation);
                 hat.transform.SetParent(head);
             }            
         }        
@@ -89,7 +89,7 @@ public class UIShopPanelCharacter : MonoBehaviour {
         {
             Transform hand = character.GetComponent<CharacterSlots>().weaponSlot;
 
-            GameObject weapon = Instantiate(PlayerDataHelper.instance.GetWeaponPrefab(weaponId), hand.position, hand.rotation) as GameObject;
+            GameObject weapon = Instantiate(PlayerDataHelper.instance.GetWeaponPrefab(weaponId), hand.position, hand.rotation);
             weapon.transform.SetParent(hand);
         }
     }
