@@ -228,7 +228,7 @@ public class PlayerController : MonoBehaviour {
 
 		// The fill runs inverted: 1 is an empty bar and 0 a full one. At 5 kills it is 1 - 5/20 =
 		// 0.75, and at 20 or more kills the clamp holds it at 0.
-		bullFillImage.fillAmount = 1-Mathf.Clamp(bullKillCount / 20f,0,1);
+		bullFillImage.fillAmount = 1-Mathf.Clamp(bullKillCount / (float)BULL_KILL_NEEDED,0,1);
 
 		if (bullKillCount >= BULL_KILL_NEEDED)
 		{

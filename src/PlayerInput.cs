@@ -16,7 +16,7 @@ public class PlayerInput : MonoBehaviour
 	private bool moved;
 	private bool touchStarted;
 	private float touchSensitivity;
-	private float dpi = 300;
+	private float dpi = DEFAULT_DPI;
 
 	void Awake ()
 	{
