@@ -35,7 +35,6 @@ public class PlayerInput : MonoBehaviour
 	{
 		int horizontal = 0; 	
 		int vertical = 0;	
-		bool jumpInput = false;
 		bool shootInput = false;
         bool bullInput = false;
         bool horseshoeInput = false;
@@ -88,7 +87,7 @@ public class PlayerInput : MonoBehaviour
 					}
 					else if (touch.phase == TouchPhase.Stationary && !moved && touchStarted)
 					{
-						jumpInput = true;
+						shootInput = true;
 						touchStarted = false;
 					}
 				}
@@ -99,10 +98,10 @@ public class PlayerInput : MonoBehaviour
 			// Axis values beyond ±0.5 round to a one-step move.
 			horizontal = Mathf.RoundToInt(Input.GetAxis("Horizontal"));
 			vertical = Mathf.RoundToInt(Input.GetAxis("Vertical"));
-			jumpInput = Input.GetButtonDown("AButton");
+			shootInput = Input.GetButtonDown("AButton");
             bullInput = Input.GetButtonDown("XButton");
             horseshoeInput = Input.GetButtonDown("YButton");
-            if(horizontal != 0 || vertical != 0 || jumpInput || bullInput || horseshoeInput)
+            if(horizontal != 0 || vertical != 0 || shootInput || bullInput || horseshoeInput)
             {
                 gamepadInput = true;
             }
@@ -117,12 +116,11 @@ public class PlayerInput : MonoBehaviour
 		if (horizontal ==-1) horizontal=0;
 		if (TutorialController.instance.rightLocked)
 		if (horizontal ==1) horizontal=0;
-		// jumpInput is what feeds the shooting input, so the shoot lock clears it.
 		if (TutorialController.instance.shootLocked)
-		if (jumpInput)  jumpInput = false;
+		if (shootInput)  shootInput = false;
 
 		playerMovement.SetMovementInput(horizontal,vertical);
-		playerShooting.SetShootingInput(jumpInput);
+		playerShooting.SetShootingInput(shootInput);
         // Ability input comes only from gamepad buttons. The touch path leaves both flags false.
         PlayerController.instance.SetPlayerInput(bullInput, horseshoeInput);
 

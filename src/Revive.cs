@@ -64,8 +64,8 @@ public class Revive : MonoBehaviour
         InvokeRepeating("ReviveUpdate", 0f, 0.5f);
 
         // Singular or plural label, e.g. "1 CRYSTAL" but "2 CRYSTALS".
-        string meList = revivePrice == 1 ? "CRYSTAL" : "CRYSTALS";
-        reviveCrystalsText.text = "REVIVE WITH <color=#FF7038FF>\n" + revivePrice.ToString() + "</color> " + meList;
+        string crystalsWord = revivePrice == 1 ? "CRYSTAL" : "CRYSTALS";
+        reviveCrystalsText.text = "REVIVE WITH <color=#FF7038FF>\n" + revivePrice.ToString() + "</color> " + crystalsWord;
     }
 
     void OnDisable()

@@ -11,9 +11,9 @@ public class SingleAchievement
     /// <summary>
     /// Only the id is kept; other data is looked up by id when needed.
     /// </summary>
-    public SingleAchievement(SingleAchievementInfo ahievenemtData)
+    public SingleAchievement(SingleAchievementInfo achievementData)
     {
-        achievementId = ahievenemtData.achievementId;
+        achievementId = achievementData.achievementId;
     }
 
 

@@ -40,11 +40,11 @@ public class UINotification : MonoBehaviour {
             return;
         }
 
-        NotificationParams enp = notifications.Pop() as NotificationParams;
+        NotificationParams notificationParams = notifications.Pop() as NotificationParams;
 
-        image.sprite = enp.image;
-        text.text = enp.text;
-        currentEvent = enp.events;
+        image.sprite = notificationParams.image;
+        text.text = notificationParams.text;
+        currentEvent = notificationParams.events;
 
         // Opening the popup only when it is hidden keeps a visible one from being reset.
         if (!gameObject.activeInHierarchy)
@@ -71,8 +71,8 @@ public class UINotification : MonoBehaviour {
 
     public void SetNotification(NotificationPopup notificationPopup)
     {
-        NotificationParams enp = new NotificationParams(notificationPopup.notificationImage, notificationPopup.notificationText, notificationPopup.notificationEvent);
-        notifications.Push(enp);
+        NotificationParams notificationParams = new NotificationParams(notificationPopup.notificationImage, notificationPopup.notificationText, notificationPopup.notificationEvent);
+        notifications.Push(notificationParams);
 
         // While a popup is visible, new ones just wait until it is closed.
         if (!gameObject.activeInHierarchy)
