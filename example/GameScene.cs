@@ -87,7 +87,7 @@ public static class GameScene
 		SceneKit.Text("Timer", canvas).gameObject.AddComponent<UILevelTimer>();
 		ui.reloadSlider = SceneKit.Slider("ReloadSlider", canvas);
 		ui.shootSlider = SceneKit.Slider("ShootSlider", canvas);
-		ui.mountTimerText = SceneKit.Slider("MountTimer", canvas);
+		ui.mountTimerSlider = SceneKit.Slider("MountTimer", canvas);
 		ui.bossHealthBar = SceneKit.Slider("BossHealth", canvas);
 		ui.bonusPanel = SceneKit.Ui("Bonuses", canvas);
 		ui.bonusSlider = BonusTimer();
@@ -180,7 +180,7 @@ public static class GameScene
 		controller.horseshoeFillImage = SceneKit.Image("HorseshoeFill", controller.horseshoeButton.gameObject);
 		controller.invincibleUI = SceneKit.Slider("BullTimer", hud).gameObject;
 		controller.invincibleUI.SetActive(false);
-		controller.horseSlider = ui.mountTimerText.gameObject;
+		controller.horseSlider = ui.mountTimerSlider.gameObject;
 
 		PlayerMovement movement = player.AddComponent<PlayerMovement>();
 		movement.coins = coin;

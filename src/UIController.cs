@@ -33,7 +33,7 @@ public class UIController : MonoBehaviour {
     public GameObject infiniteRewardPanel;
     public Text infiniteRewardText;
 
-    public Slider mountTimerText;
+    public Slider mountTimerSlider;
 
     public Slider loadingSlider;
 
@@ -131,12 +131,12 @@ public class UIController : MonoBehaviour {
     {
         if(time >= 0)
         {
-            mountTimerText.maxValue = totalTime;
-            mountTimerText.value = time;
-            mountTimerText.gameObject.SetActive(true);
+            mountTimerSlider.maxValue = totalTime;
+            mountTimerSlider.value = time;
+            mountTimerSlider.gameObject.SetActive(true);
         }
         else
-            mountTimerText.gameObject.SetActive(false);
+            mountTimerSlider.gameObject.SetActive(false);
     }
 
     public void SetLevelCompleted()
