@@ -311,7 +311,7 @@ public static class GameScene
 		level.levelName = levelName;
 		level.levelDifficultyModifiers = new LevelDifficultyModifiers();
 		level.levelSpeed = new LevelSpeed { min = 0.2f + 0.01f * index, max = 0.3f + 0.01f * index };
-		level.enviromentPrefabs = new List<GameObject>(blocks);
+		level.environmentPrefabs = new List<GameObject>(blocks);
 		level.levelTransitionBlock = transition;
 		level.music = Clip(levelName + "Music");
 		Boss boss = SceneKit.Prefab("Boss" + index).AddComponent<Boss>();

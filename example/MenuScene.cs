@@ -338,8 +338,8 @@ public static class MenuScene
 		entry.AddComponent<UILevelDifficultySelection>().levelName = "Level1";
 		UILevelMaskScroll mask = UiAsset<UILevelMaskScroll>("MissionMask", entry);
 		mask.GetComponent<RectTransform>().sizeDelta = new Vector2(mask.closedMaskPosition, 100f);
-		mask.tableHightlight = UiAsset<Image>("Highlight", entry);
-		mask.tableHightlight.enabled = false;
+		mask.tableHighlight = UiAsset<Image>("Highlight", entry);
+		mask.tableHighlight.enabled = false;
 		entry.AddComponent<Button>().onClick.AddListener(mask.OpenMission);
 		foreach (LevelDifficulty difficulty in Enum.GetValues(typeof(LevelDifficulty)))
 		{

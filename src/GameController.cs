@@ -162,7 +162,7 @@ public class GameController : MonoBehaviour
 			else
 			{
 				int block = currentLevel.GetBlockAtDistance(z / LevelDistance * 100 * currentLevel.LevelLength);
-				prefab = currentLevel.enviromentPrefabs[Mathf.Clamp(block, 0, currentLevel.enviromentPrefabs.Count - 1)];
+				prefab = currentLevel.environmentPrefabs[Mathf.Clamp(block, 0, currentLevel.environmentPrefabs.Count - 1)];
 			}
 			LevelSegment segment = ObjectPooler.instance.GetPooledObject(prefab, new Vector3(0f, 0f, roadEnd), Quaternion.identity, true).GetComponent<LevelSegment>();
 			road.Add(segment);

@@ -38,7 +38,7 @@ public class LevelData : MonoBehaviour
 	[Range(0, 100)]
 	public int meleeRangedBotsDistribution = 50;
 
-	public List<GameObject> enviromentPrefabs; // list of prefabs which make up the lighting and dynamic objects of the level. Unnecessary things are turned off when segments are populated.
+	public List<GameObject> environmentPrefabs; // list of prefabs which make up the lighting and dynamic objects of the level. Unnecessary things are turned off when segments are populated.
 
 	public GameObject levelTransitionBlock;
 

@@ -404,7 +404,7 @@ public class PlayerDataHelper : MonoBehaviour
 	}
 
 	// difficultyIndex = difficulty - 1.
-	public LevelMissions GetAvaliableLevelMissions(string levelName, int difficultyIndex)
+	public LevelMissions GetAvailableLevelMissions(string levelName, int difficultyIndex)
 	{
 		return catalog.levels.Find(l => l.levelName == levelName).availableMissions[difficultyIndex];
 	}
@@ -426,7 +426,7 @@ public class PlayerDataHelper : MonoBehaviour
 	{
 		LevelRecord record = LevelSave(levelName);
 		record.completed[difficulty - 1] = true;
-		LevelMissions available = GetAvaliableLevelMissions(levelName, difficulty - 1);
+		LevelMissions available = GetAvailableLevelMissions(levelName, difficulty - 1);
 		LevelMissions done = record.missionsDone[difficulty - 1];
 		int newlyDone = 0;
 		done.killHalf = Mission(done.killHalf, available.killHalf && missionsMet.killHalf, ref newlyDone);

@@ -546,7 +546,7 @@ public class PlayerMovement : MonoBehaviour { //principal script that a lot of o
 		}
 		else { //rolling back
 			// Two units behind the checkpoint on z.
-			Vector3 destination = TutorialController.instance.lastCheckpint + Vector3.back*2;
+			Vector3 destination = TutorialController.instance.lastCheckpoint + Vector3.back*2;
 			destination.y = rig.position.y; //avoid changing y axis
 			rollbackTimer += Time.fixedDeltaTime;
 			// Lerps from the current position each step with a growing t, so the body eases toward

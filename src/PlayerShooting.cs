@@ -6,7 +6,7 @@ public class PlayerShooting : MonoBehaviour {
 		
 	Animator anim; //down to control the animation in the mid body animation layer
 	ParticleSystem particle; //the weapon shooting effect, if any
-	PlayerSound playerSoud;
+	PlayerSound playerSound;
 	
 	bool shooting = false; //has shoot input been given
 	bool shootReady = true; //has the shoot timer ran through
@@ -57,7 +57,7 @@ public class PlayerShooting : MonoBehaviour {
 	
 	void Awake() {
 		anim = GetComponentInChildren<Animator>();
-		playerSoud = GetComponent<PlayerSound>();
+		playerSound = GetComponent<PlayerSound>();
 		particle = GetComponentInChildren<CharacterSlots>().weaponSlot.GetComponentInChildren<ParticleSystem>();
 		SetWeapon();
 		// Filled after SetWeapon, so the magazine starts full.
@@ -214,7 +214,7 @@ public class PlayerShooting : MonoBehaviour {
 				//shoot animations
 				anim.SetTrigger("Shoot");
 				//shot sound
-				playerSoud.PlayGunshot();
+				playerSound.PlayGunshot();
 				//reload and timer
 				ammoLeft--;
 				UIController.instance.UpdateAmmo(ammoLeft, ammoTotal, false);
@@ -255,7 +255,7 @@ public class PlayerShooting : MonoBehaviour {
 		PlayerDataHelper.instance.GroupAchievIncrement(AchievementController.RELOAD, 1);
 		ammoLeft = ammoTotal;
 		reloading = false;
-		playerSoud.PlayReload();
+		playerSound.PlayReload();
 		//show bullets refilled
 		UIController.instance.UpdateAmmo(ammoLeft, ammoTotal, false);
 	}	

@@ -8,7 +8,7 @@ using UnityEngine.Advertisements;
 /// </summary>
 public class Revive : MonoBehaviour
 {
-    private const int MAX_INIFINITE_VIDEO_REVIVES = 1;    // this many free revives, then you have to pay
+    private const int MAX_INFINITE_VIDEO_REVIVES = 1;    // this many free revives, then you have to pay
 
     public float gameOverTime = 5f;
 
@@ -80,7 +80,7 @@ public class Revive : MonoBehaviour
         {
             // && binds tighter than ||. Video revives are capped only in infinite mode; in levels
             // they are allowed whenever an ad is ready.
-            if(Infinite && infiniteVideoRevives < MAX_INIFINITE_VIDEO_REVIVES || !Infinite)
+            if(Infinite && infiniteVideoRevives < MAX_INFINITE_VIDEO_REVIVES || !Infinite)
             {
                 reviveVideoButton.interactable = true;
                 return;

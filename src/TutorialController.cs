@@ -13,7 +13,7 @@ public class TutorialController : MonoBehaviour
 	[HideInInspector] public bool leftLocked;
 	[HideInInspector] public bool rightLocked;
 	[HideInInspector] public bool shootLocked;
-	[HideInInspector] public Vector3 lastCheckpint;
+	[HideInInspector] public Vector3 lastCheckpoint;
 
 	void Awake()
 	{
@@ -38,6 +38,6 @@ public class TutorialController : MonoBehaviour
 	{
 		tutorialPanel.SetHint(hint);
 		tutorialPanel.SetText(hintTexts[(int)hint]);
-		lastCheckpint = nodePosition;
+		lastCheckpoint = nodePosition;
 	}
 }

@@ -3,7 +3,7 @@ using UnityEngine.UI;
 
 public class UIAchievementItem : MonoBehaviour
 {
-	public int ahievementGroupId;
+	public int achievementGroupId;
 	public Text achievementName;
 	public Text achievementDescription;
 	public Text achievementProgress;
@@ -32,8 +32,8 @@ public class UIAchievementItem : MonoBehaviour
 	/// </summary>
 	void FillIn()
 	{
-		CowboyAchievementInfo achievementInfo = PlayerDataHelper.instance.GetAchievementGroupDataByID(ahievementGroupId);
-		CowboyAchievement achievementSavedInfo = PlayerDataHelper.instance.GetAchievementGroupSaveByID(ahievementGroupId);
+		CowboyAchievementInfo achievementInfo = PlayerDataHelper.instance.GetAchievementGroupDataByID(achievementGroupId);
+		CowboyAchievement achievementSavedInfo = PlayerDataHelper.instance.GetAchievementGroupSaveByID(achievementGroupId);
 
 		int damageBonus = 0;
 		int ammoBonus = 0;

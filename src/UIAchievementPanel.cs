@@ -18,7 +18,7 @@ public class UIAchievementPanel : MonoBehaviour
 		for(int i=0; i<achievements.Count; i++)
 		{
 			GameObject newGO = GameObject.Instantiate(achievementPrefab);
-			newGO.transform.GetComponent<UIAchievementItem>().ahievementGroupId = achievements[i].groupID;
+			newGO.transform.GetComponent<UIAchievementItem>().achievementGroupId = achievements[i].groupID;
 			newGO.transform.SetParent(achievementRoot.transform);
 			newGO.SetActive(true);
 		}

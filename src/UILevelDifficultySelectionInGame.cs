@@ -72,7 +72,7 @@ public class UILevelDifficultySelectionInGame : MonoBehaviour
 
         // List mission related to the level and if they were completed or not.
         // These ifs are needed for the text only
-        LevelMissions availableMissions = PlayerDataHelper.instance.GetAvaliableLevelMissions(currentLevel, difficulty - 1);
+        LevelMissions availableMissions = PlayerDataHelper.instance.GetAvailableLevelMissions(currentLevel, difficulty - 1);
         LevelMissions completedMissions = PlayerDataHelper.instance.GetCompletedLevelMissions(currentLevel, difficulty - 1);
 
         // One row per available mission: green if completed at this difficulty, red if not.

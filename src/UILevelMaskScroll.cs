@@ -11,7 +11,7 @@ public class UILevelMaskScroll : MonoBehaviour {
 
     public float closedMaskPosition = 530.0f;
     public float openedMaskPosition = 0.0f;
-    public Image tableHightlight;
+    public Image tableHighlight;
 
     bool opened = false;
 
@@ -42,7 +42,7 @@ public class UILevelMaskScroll : MonoBehaviour {
             targetPosition = closedMaskPosition;
             prevPos = rectTransform.sizeDelta.x;
 
-            tableHightlight.enabled = false;
+            tableHighlight.enabled = false;
         }
     }
 
@@ -91,7 +91,7 @@ public class UILevelMaskScroll : MonoBehaviour {
         }
 
         opened = true;
-        tableHightlight.enabled = true;
+        tableHighlight.enabled = true;
 
         moving = true;
         targetPosition = openedMaskPosition;
@@ -107,7 +107,7 @@ public class UILevelMaskScroll : MonoBehaviour {
                 levelMasks[i].targetPosition = levelMasks[i].closedMaskPosition;
                 levelMasks[i].prevPos = levelMasks[i].rectTransform.sizeDelta.x;
 
-                levelMasks[i].tableHightlight.enabled = false;
+                levelMasks[i].tableHighlight.enabled = false;
             }
         }
     }
@@ -115,7 +115,7 @@ public class UILevelMaskScroll : MonoBehaviour {
     public void CloseMission()
     {
         opened = false;
-        tableHightlight.enabled = false;
+        tableHighlight.enabled = false;
 
         moving = true;
         targetPosition = closedMaskPosition;

@@ -65,7 +65,7 @@ public class UILevelStartPanel : MonoBehaviour {
 
         // Mission lookups take a 0-based difficulty, while the gold reward takes the enum built
         // from the 1-based value.
-        LevelMissions availableMissions = PlayerDataHelper.instance.GetAvaliableLevelMissions(currentLevel, levelDifficulty - 1);
+        LevelMissions availableMissions = PlayerDataHelper.instance.GetAvailableLevelMissions(currentLevel, levelDifficulty - 1);
         LevelMissions completedMissions = PlayerDataHelper.instance.GetCompletedLevelMissions(currentLevel, levelDifficulty - 1);
         // Every mission on this level shows the same gold and crystal reward.
         string goldReward = PlayerDataHelper.instance.GetLevelMissionGoldReward(currentLevel, (LevelDifficulty)levelDifficulty).ToString();

@@ -184,7 +184,7 @@ public class MenuJobTests : MenuTest
 		Assert.Equal("JUMPER I", Text("AchievementCompleted"));
 		Assert.Equal(100, P.achievementProgress["ACH_SIMPLE_JUMP_1"]);
 		Click("Achievements");
-		UIAchievementItem item = Object.FindObjectsOfType<UIAchievementItem>().Single(i => i.ahievementGroupId == AchievementController.SIMPLE_JUMP);
+		UIAchievementItem item = Object.FindObjectsOfType<UIAchievementItem>().Single(i => i.achievementGroupId == AchievementController.SIMPLE_JUMP);
 		Assert.Equal("JUMPER II", item.achievementName.text);
 		Assert.Equal("60/500", item.achievementProgress.text);
 		Assert.Equal("+2", item.statsBonusText.text);
